@@ -76,8 +76,6 @@ namespace HTControlEditor
                     result.SolenoidPercentValues.Add(new SolenoidPercentValueObject() { Index = i, PercentValue = float.Parse(fields[i + 3]) });
                 }
             }
-            // Parsed as ushort while VerifyCSV only checks that it fits a short, so a negative
-            // mode passes validation and then throws here.
             result.Mode = ushort.Parse(fields[19]);
             
             return result;
@@ -119,11 +117,10 @@ namespace HTControlEditor
                     float output_float;
                     int output_int;
                     ushort output_ushort;
-                    short output_short;
                     result = result &&
                         ushort.TryParse(fields[0], out output_ushort) &&
                         int.TryParse(fields[2], out output_int) &&
-                        short.TryParse(fields[19], out output_short);
+                        ushort.TryParse(fields[19], out output_ushort);
 
                     for (int i = 3; i < 19; i++)
                     {

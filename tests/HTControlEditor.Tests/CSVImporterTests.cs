@@ -19,7 +19,7 @@ namespace HTControlEditor.Tests
         {
             string path = WriteFile(
                 "0;Start;1500;50;;25;;;;;;;;;;;;;;5",
-                "1;Shift;2000;60;70;30;;;;;;;;;;;;;;6",
+                "1;Shift;2000;60;70;30;;;;;;;;;;;;;;32768",
                 "0;Repeated;100;;;;;;;;;;;;;;;;;0");
 
             GearBoxProfile profile = CSVImporter.ImportFromCSV(path);
@@ -37,12 +37,13 @@ namespace HTControlEditor.Tests
             Assert.Equal(1, second.Index);
             Assert.Equal("Shift", second.PeriodName);
             Assert.Equal(2f, second.Duration);
-            Assert.Equal(6, second.Mode);
+            Assert.Equal(32768, second.Mode);
             Assert.Equal(new[] { 60f, 70f, 30f }, second.SolenoidPercentValues.Select(t => t.PercentValue));
         }
 
         [Theory]
         [InlineData("0;Start;1500;50;;;;;;;;;;;;;;;5")]
+        [InlineData("0;Start;1500;50;;;;;;;;;;;;;;;;-1")]
         [InlineData("0;Start;1500;fifty;;;;;;;;;;;;;;;;5")]
         public void ImportFromCSV_RejectsIncorrectRecord(string badRecord)
         {
