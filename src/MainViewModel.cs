@@ -374,7 +374,7 @@ namespace HTControlEditor
 
             StepViewModel sVM = new StepViewModel
             {
-                Duration = (int)(step.Duration * 1000),
+                Duration = (int)Math.Round(step.Duration * 1000),
                 GearName = step.PeriodName,
                 Index = step.Index,
                 IsPlotted = step.IsPlotted,
