@@ -347,7 +347,7 @@ namespace HTControlEditor
             // This custom format string is the clipboard key that PasteStep reads back. Both
             // places must use the same value. Steps are ordered by Index so that a paste keeps
             // their relative order whatever order they were selected in.
-            Clipboard.SetData("016F2668-5737-45C4-A775-F403DA5CA5FE", StepViewModelToStep(SelectedRecords.OfType<StepViewModel>().OrderBy(t => t.Index).ToList()));
+            Clipboard.SetData(ConstantDefinitions.StepListClipboardGuid, StepViewModelToStep(SelectedRecords.OfType<StepViewModel>().OrderBy(t => t.Index).ToList()));
         }
         private static List<Step> StepViewModelToStep(List<StepViewModel> stepVMs)
         {
@@ -502,14 +502,14 @@ namespace HTControlEditor
         }
         private void PasteStep(object param)
         {
-            if (Clipboard.ContainsData("016F2668-5737-45C4-A775-F403DA5CA5FE"))
+            if (Clipboard.ContainsData(ConstantDefinitions.StepListClipboardGuid))
             {
                 // Pasted steps go right after the selected step, or at the start when nothing is
                 // selected.
                 UInt16 curIndex = SelectedStep == null ? (UInt16)0 : (UInt16)(SelectedStep.Index + 1);
                 // The data is cast back to List<Step>. If the cast fails, the paste does nothing
                 // and no indices are shifted.
-                var stepsFromClipboard = Clipboard.GetData("016F2668-5737-45C4-A775-F403DA5CA5FE") as List<Step>;
+                var stepsFromClipboard = Clipboard.GetData(ConstantDefinitions.StepListClipboardGuid) as List<Step>;
                 if (stepsFromClipboard == null)
                     return;
 
