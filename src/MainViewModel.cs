@@ -139,12 +139,12 @@ namespace HTControlEditor
             _generalDataTolerance = 10;
             _generalPWMFrequency = 1000;
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < ConstantDefinitions.MaxDataChannels; i++)
             {
                 PressViewModel p = new PressViewModel(i) { IsEnabled = false, ViewDisplayName = string.Format("Channel Data {0}", i + 1), DisplayName = string.Format("Channel Data {0}", i + 1), MaxValue = 25, Tolerance = GeneralDataTolerance, PreferredColor = Util.ColorByDefault(i) };
                 _press.Add(p);
             }
-            for (UInt16 i = 0; i < 16; i++)
+            for (UInt16 i = 0; i < ConstantDefinitions.MaxPWMChannels; i++)
             {
                 SolViewModel sol = new SolViewModel(i) { IsEnabled = false, ViewDisplayName = string.Format("Channel PWM {0}", i + 1), DisplayName = string.Format("Channel PWM {0}", i + 1), MaxValue = 3, PreferredColor = Util.ColorByDefault(i), Tolerance = GeneralPWMTolerance };
                 PWMChannels.Add(sol);
@@ -263,12 +263,12 @@ namespace HTControlEditor
             // previous channel, including the selection, is dropped.
             PWMChannels.Clear();
             DataChannels.Clear();
-            for (UInt16 i = 0; i < 16; i++)
+            for (UInt16 i = 0; i < ConstantDefinitions.MaxPWMChannels; i++)
             {
                 SolViewModel sol = new SolViewModel(i) { IsEnabled = false, ViewDisplayName = string.Format("Channel PWM {0}", i + 1), DisplayName = string.Format("Channel PWM {0}", i + 1), MaxValue = 3, Tolerance = GeneralPWMTolerance };
                 PWMChannels.Add(sol);
             }
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < ConstantDefinitions.MaxDataChannels; i++)
             {
                 PressViewModel p = new PressViewModel(i) { IsEnabled = false, ViewDisplayName = string.Format("Channel Data {0}", i + 1), DisplayName = string.Format("Channel Data {0}", i + 1), MaxValue = 25, Tolerance = GeneralDataTolerance };
                 DataChannels.Add(p);
@@ -471,7 +471,7 @@ namespace HTControlEditor
                 }
             }
             // All 16 PWM values are always written, including those of disabled channels.
-            for (UInt16 i = 0; i < 16; i++)
+            for (UInt16 i = 0; i < ConstantDefinitions.MaxPWMChannels; i++)
             {
                 step.SolenoidPercentValues.Add(new SolenoidPercentValueObject() { Index = i, PercentValue = stepVM.PWMSettings[i].PercentValue });
             }

@@ -254,12 +254,12 @@ namespace HTControlEditor
             _passThrough = true;
             _pwmSettings = new List<PWMSetting>();
             // Always 16 PWM entries, indexed like the 16 solenoid fields of the import file.
-            for(int i = 0; i < 16; i++)
+            for(int i = 0; i < ConstantDefinitions.MaxPWMChannels; i++)
             {
                 PWMSettings.Add(new PWMSetting() { PercentValue = 0.0f });
             }
             _pressureHighlightSettings = new List<BasicBoolViewModel>();
-            for (int i = 0; i < 16; i ++)
+            for (int i = 0; i < ConstantDefinitions.MaxDataChannels; i ++)
             {
                 _pressureHighlightSettings.Add(new BasicBoolViewModel() { DisplayName = string.Format("{0}", i + 1), IsEnabled = false });
             }
