@@ -324,7 +324,7 @@ namespace HTControlEditor
                 // The reselect position is taken from the last selected record before any removal,
                 // because removing steps renumbers the rest. If that position falls past the end,
                 // the last remaining step is selected instead, or null when the list is empty.
-                ushort selectedIndex = SelectedRecords.OfType<StepViewModel>().ToList().Last().Index;
+                ushort selectedIndex = SelectedRecords.OfType<StepViewModel>().Last().Index;
                 foreach (var t in SelectedRecords.OfType<StepViewModel>().ToList())
                 {
                     Steps.Remove(t);
@@ -352,7 +352,7 @@ namespace HTControlEditor
         private static List<Step> StepViewModelToStep(List<StepViewModel> stepVMs)
         {
             var steps = new List<Step>();
-            foreach (var stepVM in stepVMs.ToList())
+            foreach (var stepVM in stepVMs)
             {
                 steps.Add(StepViewModelToStep(stepVM));
             }
@@ -361,7 +361,7 @@ namespace HTControlEditor
         private static List<StepViewModel> StepToStepViewModel(List<Step> steps)
         {
             var stepVMs = new List<StepViewModel>();
-            foreach (var step in steps.ToList())
+            foreach (var step in steps)
             {
                 stepVMs.Add(StepToStepViewModel(step));
             }
@@ -388,13 +388,13 @@ namespace HTControlEditor
             {
                 // Each stored PercentValue is placed by its own Index, not by list order, so a
                 // partial or unordered list still lands on the right channels.
-                sVM.PWMSettings[(int)solPer.Index].PercentValue = solPer.PercentValue;
+                sVM.PWMSettings[solPer.Index].PercentValue = solPer.PercentValue;
             }
 
             // CreateMask chained from the previous mask yields 1, 2, 4 and so on up to 0x8000, so
             // bit i of Mode maps to Sequence[i]. For example, Mode 5 sets Sequence[0] and
             // Sequence[2].
-            var vector32 = new BitVector32((int)step.Mode);
+            var vector32 = new BitVector32(step.Mode);
             var masks = new int[16];
             masks[0] = BitVector32.CreateMask();
             for (int i = 1; i < 16; i++)
@@ -406,7 +406,7 @@ namespace HTControlEditor
 
             // This uses the same bit layout as Mode: bit i of PressureHighlightSettings enables
             // highlight i.
-            var vector32P = new BitVector32((int)step.PressureHighlightSettings);
+            var vector32P = new BitVector32(step.PressureHighlightSettings);
             masks = new int[16];
             masks[0] = BitVector32.CreateMask();
             for (int i = 1; i < 16; i++)
@@ -438,7 +438,7 @@ namespace HTControlEditor
 
             Step step = new Step
             {
-                Index = (UInt16)stepVM.Index,
+                Index = stepVM.Index,
                 PeriodName = stepVM.GearName,
                 Duration = (float)stepVM.Duration / 1000,
                 IsPlotted = stepVM.IsPlotted,
@@ -580,9 +580,7 @@ namespace HTControlEditor
             op.Filter = "GearBox profile (.prfl)|*.prfl";
             if (op.ShowDialog() == true)
             {
-                string s = op.FileName;
-
-                _gearBox = Configuration.OpenProfile(s);
+                _gearBox = Configuration.OpenProfile(op.FileName);
                 ProcessNewConfig();
             }
         }
